@@ -65,7 +65,7 @@ public class BikeParkOnPoint : MonoBehaviour
         CarCamera.SetActive(true);
         PlayerBike.SetActive(false);
         MoveCar.GetComponent<NavMeshAgent>().enabled = true;
-        MoveCar.GetComponent<TrafficCarScript>().enabled = true;
+        MoveCar.GetComponent<AIGaldelor>().enabled = true;
         MoveCar.transform.GetChild(0).gameObject.SetActive(true);
 
     }

@@ -89,7 +89,7 @@ public class EnemyScript : MonoBehaviour
 						}
 						if(!StaticVariables.PersonCarControls)
 						{
-							SoundManager.GetComponent<SoundManager>().PlaySoldierGunSound();
+							SoundManager.GetComponent<SoundManagerScript>().PlaySoldierGunSound();
 						}
 						MuzzleFlash.SetActive(true);
 						// The flash is hidden again after 0.2 seconds.
@@ -125,7 +125,7 @@ public class EnemyScript : MonoBehaviour
 						
 						if(!StaticVariables.PersonCarControls)
 						{
-							SoundManager.GetComponent<SoundManager>().PlaySoldierGunSound();
+							SoundManager.GetComponent<SoundManagerScript>().PlaySoldierGunSound();
 						}
 						MuzzleFlash.SetActive(true);
 						Invoke("muzzleFireDisable", 0.2f);
@@ -188,6 +188,7 @@ public class EnemyScript : MonoBehaviour
 				oneTime=false;
 				animation.CrossFade(anim.DeathAnimation.name, 0.1f);
 				StaticVariables.noOfEnemyKilled++;
+				EventBroadcaster.EnemySoldierDestroyed();
 				if(StaticVariables.CarLevel)
 				{
 					GetComponent<NavMeshAgent>().enabled=false;

@@ -42,13 +42,11 @@ public class HitOtherCar : MonoBehaviour {
 			GameObject temp = Col.collider.gameObject.transform.GetChild(2).gameObject;
 			// Each wheel gets its own body and collider, then leaves the car so it can fly free.
 			// On level 10 WheelRotationScript is left running.
-			for(int i = 0 ; i < temp.transform.childCount ; i++)
+			for(int i = temp.transform.childCount - 1 ; i >= 0 ; i--)
 			{
 				temp.transform.GetChild(i).gameObject.AddComponent<Rigidbody>().AddForce(transform.up * 10000);
 				temp.transform.GetChild(i).gameObject.GetComponent<Rigidbody>().mass = 10;
 				temp.transform.GetChild(i).transform.gameObject.AddComponent<BoxCollider>();
-				// Reparenting shifts the remaining children down an index, so advancing i skips
-				// every other wheel.
 				temp.transform.GetChild(i).transform.SetParent(null);
 			}
 
@@ -89,15 +87,13 @@ public class HitOtherCar : MonoBehaviour {
 		Col.collider.gameObject.transform.GetComponentInParent<NavMeshAgent>().enabled = false;
 		
 		GameObject temp = Col.collider.gameObject.transform.GetChild(2).gameObject;
-		for(int i = 0 ; i < temp.transform.childCount ; i++)
+		for(int i = temp.transform.childCount - 1 ; i >= 0 ; i--)
 		{
 			temp.transform.GetChild(i).gameObject.AddComponent<Rigidbody>().AddForce(transform.up * 10000);
 			temp.transform.GetChild(i).gameObject.GetComponent<Rigidbody>().mass = 10;
 			temp.transform.GetChild(i).transform.gameObject.AddComponent<BoxCollider>();
-			temp.transform.GetChild(i).transform.SetParent(null);
-			// This reads child i after the previous line has already reparented it, so it disables
-			// the script on the next sibling.
 			temp.transform.GetChild(i).GetComponent<WheelRotationScript>().enabled = false;
+			temp.transform.GetChild(i).transform.SetParent(null);
 		}
 		Col.gameObject.GetComponent<Rigidbody>().isKinematic = false;
 		// Slows time to 0.3 for the crash. The wait coroutine raises it back to 1 after 1.5 + 3 s
@@ -131,13 +127,13 @@ public class HitOtherCar : MonoBehaviour {
 		Col.collider.gameObject.transform.GetComponentInParent<NavMeshAgent>().enabled = false;
 		
 		GameObject temp = Col.collider.gameObject.transform.GetChild(2).gameObject;
-		for(int i = 0 ; i < temp.transform.childCount ; i++)
+		for(int i = temp.transform.childCount - 1 ; i >= 0 ; i--)
 		{
 			temp.transform.GetChild(i).gameObject.AddComponent<Rigidbody>().AddForce(transform.up * 10000);
 			temp.transform.GetChild(i).gameObject.GetComponent<Rigidbody>().mass = 10;
 			temp.transform.GetChild(i).transform.gameObject.AddComponent<BoxCollider>();
-			temp.transform.GetChild(i).transform.SetParent(null);
 			temp.transform.GetChild(i).GetComponent<WheelRotationScript>().enabled = false;
+			temp.transform.GetChild(i).transform.SetParent(null);
 		}
 		Col.gameObject.GetComponent<Rigidbody>().isKinematic = false;
 		// A moving car slows time further, to 0.1, until the first wait restores 0.3.
@@ -176,13 +172,13 @@ public class HitOtherCar : MonoBehaviour {
 		Col.collider.gameObject.transform.GetComponentInParent<NavMeshAgent>().enabled = false;
 		 
 		GameObject temp = Col.collider.gameObject.transform.GetChild(2).gameObject;
-		for(int i = 0 ; i < temp.transform.childCount ; i++)
+		for(int i = temp.transform.childCount - 1 ; i >= 0 ; i--)
 		{
 			temp.transform.GetChild(i).gameObject.AddComponent<Rigidbody>().AddForce(transform.up * 10000);
 			temp.transform.GetChild(i).gameObject.GetComponent<Rigidbody>().mass = 10;
 			temp.transform.GetChild(i).transform.gameObject.AddComponent<BoxCollider>();
-			temp.transform.GetChild(i).transform.SetParent(null);
 			temp.transform.GetChild(i).GetComponent<WheelRotationScript>().enabled = false;
+			temp.transform.GetChild(i).transform.SetParent(null);
 		}
 		Col.gameObject.GetComponent<Rigidbody>().isKinematic = false;
 		Time.timeScale = 0.3f;

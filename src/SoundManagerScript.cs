@@ -6,6 +6,7 @@ public class SoundManagerScript : MonoBehaviour {
 	bool isMusic = true;
 	public AudioClip SniperGunSound;
 	public AudioClip ReloadSound;
+	public AudioClip SoldierGunSound;
 	// Use this for initialization
 	void Start () 
 	{	
@@ -54,6 +55,14 @@ public class SoundManagerScript : MonoBehaviour {
 		if(isSound)
 		{
 			audio.PlayOneShot(ReloadSound);
+		}
+	}
+
+	public void PlaySoldierGunSound()
+	{
+		if(isSound)
+		{
+			audio.PlayOneShot(SoldierGunSound);
 		}
 	}
 }

@@ -543,9 +543,7 @@ public class TPSA_WeaponController : MonoBehaviour
             }
             else if (CurrentSelectedWeapon.FireType == TPSA_FireType.Type.Trajectory)
             {
-                // Trajectory weapons fire by raycast here as well; TrajectoryFire is not called
-                // from this method.
-                RaycastFire();
+                TrajectoryFire();
             }      
         }
         else if (lastTimePlayedFX < Time.time)
@@ -635,9 +633,7 @@ public class TPSA_WeaponController : MonoBehaviour
         {
             if (hit.collider != null && hit.collider.tag != null && hit.collider.tag != string.Empty && hit.collider.tag != "Untagged")
             {
-                // This sets the tag of this controller's own GameObject to the tag of whatever was
-                // hit.
-                tag = hit.collider.tag;
+                currentRaycastHit = hit;
                 foundTarget = true;
                 DistanceToTarget = Vector3.Distance(hit.point, PController.AimController.Character.position);
             }

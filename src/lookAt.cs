@@ -34,9 +34,9 @@ public class lookAt : MonoBehaviour {
 			if (AnimationCheck == true) {
 				StartCoroutine (wait ());
 				AnimationCheck = false;
-			} else if (playerdist > 35) {
-				gameObject.transform.GetChild (1).animation.Play ("Walk");
 			}
+		} else if (playerdist > 35) {
+			gameObject.transform.GetChild (1).animation.Play ("Walk");
 		}
 	}
 	/// <summary>
