@@ -293,8 +293,7 @@ namespace UnityEngine
 		internal static bool Send(GameObject g, string name, object value)
 		{
 			bool received = false;
-			foreach (Component c in g.Components.ToArray())
-				if (c is Behaviour b ? b.enabled : true) received |= Call(c, name, value, true);
+			foreach (Component c in g.Components.ToArray()) received |= Call(c, name, value, true);
 			return received;
 		}
 
