@@ -1,11 +1,8 @@
-using System;
 using UnityEngine;
 using Xunit;
 
-public class ArrowsAndHelpersTests : HostTest, IDisposable
+public class ArrowsAndHelpersTests : HostTest
 {
-	public void Dispose() { StaticVariables.soundsEnabled = true; Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; }
-
 	static GameObject At(string tag, float x, float z) { GameObject g = Make(tag, tag); g.transform.position = new Vector3(x, 5, z); return g; }
 	static bool Faces(Transform t, float x, float z) { return Vector3.Distance(t.forward, new Vector3(x, 0, z).normalized) < 1e-3f; }
 

@@ -12,6 +12,7 @@ public abstract class HostTest
 	{
 		EngineHost.Reset();
 		StaticVariables.reset();
+		StaticVariables.soundsEnabled = true;
 	}
 
 	protected static GameObject Make(string name, string tag = "Untagged", GameObject parent = null)

@@ -24,7 +24,7 @@ public class Level5Tests : HostTest
 		var b = Make("Button", tag); b.AddComponent<BoxCollider>(); b.transform.position = new Vector3(0, 0, 5);
 		var l = Make("Layer").AddComponent<PauseOrGameOverLayerScript>();
 		l.GameController = gc.gameObject; l.HUDCamera = Make("HudCam").AddComponent<Camera>();
-		EngineHost.SetMouse(new Vector3(480, 320, 0), true, true, false);
+		EngineHost.SetMouse(new Vector3(480, 320, 0), true, false);
 		EngineHost.Step();
 	}
 

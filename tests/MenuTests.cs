@@ -1,12 +1,9 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class MenuTests : HostTest, IDisposable
+public class MenuTests : HostTest
 {
-	public void Dispose() { StaticVariables.soundsEnabled = true; Application.levelNames.Clear(); }
-
 	AudioScript au;
 	LevelSelectionold Selection()
 	{

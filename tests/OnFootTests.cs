@@ -89,13 +89,13 @@ public class OnFootTests : HostTest
 	public void MouseJoystickAlignsTurnsAndSetsSpeedThenReleasesOnMouseUp()
 	{
 		var k = Knob(typeof(PlayerJoyStickMouse));
-		EngineHost.SetMouse(new Vector3(140, 104), true, true, false);
+		EngineHost.SetMouse(new Vector3(140, 104), true, false);
 		EngineHost.Frames(10);
 		Assert.Equal(0.05f, Vector3.Distance(k.transform.position, O), 4);
 		Assert.Equal(2f, P.CurrentSpeed);
 		Assert.Equal(0, F.angle_offsetX);
 		Assert.InRange(P.transform.eulerAngles.y, 94f, 95f);
-		EngineHost.SetMouse(new Vector3(140, 104), false, false, true); EngineHost.Step();
+		EngineHost.SetMouse(new Vector3(140, 104), false, true); EngineHost.Step();
 		Assert.Equal(O, k.transform.position);
 	}
 
@@ -106,7 +106,7 @@ public class OnFootTests : HostTest
 	public void MouseJoystickStopsForSmallOffsetsAndBacksBelowTheLine(float x, float y, float speed, bool moved)
 	{
 		var k = Knob(typeof(PlayerJoyStickMouse));
-		EngineHost.SetMouse(new Vector3(x, y), true, true, false); EngineHost.Frames(2);
+		EngineHost.SetMouse(new Vector3(x, y), true, false); EngineHost.Frames(2);
 		Assert.Equal(speed, P.CurrentSpeed);
 		Assert.Equal(moved, k.transform.position != O);
 	}

@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeSinceLevelLoad { get; internal set; }
 		public static float unscaledTime { get; internal set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 	}
 
 	public static class Screen
@@ -32,26 +31,24 @@ namespace UnityEngine
 		public TouchPhase phase;
 	}
 
-	public enum KeyCode { None, Escape, Space, Return }
+	public enum KeyCode { None, Escape }
 
 	/// <summary>Input as the host set it for the coming frame.</summary>
 	public static class Input
 	{
-		internal static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3];
+		internal static readonly bool[] down = new bool[3], up = new bool[3];
 		internal static readonly List<KeyCode> keysDown = new List<KeyCode>();
 		internal static Touch[] touchList = new Touch[0];
 
 		public static Vector3 mousePosition { get; internal set; }
-		public static bool GetMouseButton(int button) { return held[button]; }
 		public static bool GetMouseButtonDown(int button) { return down[button]; }
 		public static bool GetMouseButtonUp(int button) { return up[button]; }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
-		public static Touch[] touches { get { return touchList; } }
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
+	public enum RuntimePlatform { WindowsPlayer, IPhonePlayer, Android }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public static class Application
@@ -67,21 +64,14 @@ namespace UnityEngine
 		/// <summary>Ends the scene after this frame; the host builds the scene of that name.</summary>
 		public static void LoadLevel(string name) { requested = name; }
 		public static void LoadLevel(int index) { requested = index < levelNames.Count ? levelNames[index] : index.ToString(); }
-		public static void Quit() { }
 	}
 
 	public static class PlayerPrefs
 	{
-		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
-		public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
+		static readonly Dictionary<string, int> values = new Dictionary<string, int>();
+		public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out int v) ? v : defaultValue; }
 		public static void SetInt(string key, int value) { values[key] = value; }
-		public static float GetFloat(string key, float defaultValue = 0) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-		public static void SetFloat(string key, float value) { values[key] = value; }
-		public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-		public static void SetString(string key, string value) { values[key] = value; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteAll() { values.Clear(); }
-		public static void Save() { }
 	}
 
 	public static class Debug
@@ -89,8 +79,6 @@ namespace UnityEngine
 		/// <summary>What was logged since the host's last reset.</summary>
 		public static readonly List<string> messages = new List<string>();
 		public static void Log(object message) { messages.Add(message == null ? "Null" : message.ToString()); }
-		public static void LogError(object message) { Log(message); }
-		public static void LogWarning(object message) { Log(message); }
 	}
 
 	public class Camera : Behaviour
@@ -174,10 +162,8 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		string playing;
-		public bool Play() { return true; }
 		public bool Play(string animation) { playing = animation; return true; }
 		public void CrossFade(string animation, float fadeLength = 0.3f) { playing = animation; }
-		public void Stop() { playing = null; }
 		public void Stop(string name) { if (playing == name) playing = null; }
 		public bool IsPlaying(string name) { return playing == name; }
 	}
@@ -189,7 +175,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public float volume = 1;
 		public bool isPlaying { get; private set; }
 		/// <summary>The clips started by PlayOneShot, in order.</summary>
 		public readonly List<AudioClip> oneShots = new List<AudioClip>();
@@ -207,7 +192,6 @@ namespace UnityEngine
 	public class SpriteRenderer : Renderer
 	{
 		public Color color = Color.white;
-		public Sprite sprite;
 	}
 
 	public class TextMesh : Component

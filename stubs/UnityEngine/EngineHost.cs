@@ -20,7 +20,7 @@ namespace UnityEngine
 			Time.timeScale = 1;
 			Time.time = Time.deltaTime = Time.timeSinceLevelLoad = Time.unscaledTime = 0;
 			Screen.SetResolution(960, 640, true);
-			SetMouse(Vector3.zero, false, false, false);
+			SetMouse(Vector3.zero, false, false);
 			SetTouches();
 			Input.keysDown.Clear();
 			PlayerPrefs.DeleteAll();
@@ -28,16 +28,17 @@ namespace UnityEngine
 			GUI.drawn.Clear();
 			loads.Clear();
 			Application.requested = null;
+			Application.levelNames.Clear();
 			Application.loadedLevel = 0;
 			Application.loadedLevelName = "";
 			Application.platform = RuntimePlatform.WindowsPlayer;
+			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		}
 
-		/// <summary>The mouse for the next frame: position, held, pressed this frame, released this frame.</summary>
-		public static void SetMouse(Vector3 position, bool held, bool pressed, bool released)
+		/// <summary>The mouse for the next frame: position, pressed this frame, released this frame.</summary>
+		public static void SetMouse(Vector3 position, bool pressed, bool released)
 		{
 			Input.mousePosition = position;
-			Input.held[0] = held;
 			Input.down[0] = pressed;
 			Input.up[0] = released;
 		}
@@ -108,7 +109,7 @@ namespace UnityEngine
 			Each("LateUpdate", false);
 			GUI.drawn.Clear();
 			Each("OnGUI", false);
-			Scene.RunDestroys(false);
+			Scene.RunDestroys();
 			Input.down[0] = Input.up[0] = false;
 			Input.keysDown.Clear();
 

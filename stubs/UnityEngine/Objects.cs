@@ -18,15 +18,14 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			return original is Component c ? Scene.Clone(c.gameObject).GetComponent(c.GetType()) : Scene.Clone((GameObject)original);
+			return Scene.Clone((GameObject)original);
 		}
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			Object o = Instantiate(original);
-			Transform t = o is Component c ? c.transform : ((GameObject)o).transform;
+			Transform t = ((GameObject)Instantiate(original)).transform;
 			t.position = position;
 			t.rotation = rotation;
-			return o;
+			return t.gameObject;
 		}
 
 		/// <summary>Destroys at the end of the frame, or t seconds of game time later.</summary>
@@ -43,8 +42,6 @@ namespace UnityEngine
 			return null;
 		}
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-
-		public override string ToString() { return name; }
 	}
 
 	public class GameObject : Object
@@ -54,7 +51,6 @@ namespace UnityEngine
 		public int layer;
 		bool active = true;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -83,8 +79,7 @@ namespace UnityEngine
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
 			Attach(c);
-			if (c is Behaviour b && b.isActiveAndEnabled) Scene.Call(b, "Awake");
-			if (c is Behaviour e && e.isActiveAndEnabled) Scene.Call(e, "OnEnable");
+			if (c is Behaviour b && b.isActiveAndEnabled) Scene.Call(b, "OnEnable");
 			return c;
 		}
 		internal void SetActiveQuietly(bool value) { active = value; }
@@ -115,19 +110,10 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public T GetComponentInChildren<T>() where T : class
-		{
-			T c = GetComponent<T>();
-			for (int i = 0; c == null && i < transform.childCount; i++) c = transform.GetChild(i).gameObject.GetComponentInChildren<T>();
-			return c;
-		}
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		// The legacy shortcuts: the component of that type, or null.
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
 		public static GameObject Find(string name)
 		{
@@ -142,7 +128,6 @@ namespace UnityEngine
 		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			if (!Scene.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
@@ -168,13 +153,7 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T GetComponentInParent<T>() where T : class { return owner.GetComponentInParent<T>(); }
-		public T GetComponentInChildren<T>() where T : class { return owner.GetComponentInChildren<T>(); }
-		public bool CompareTag(string t) { return owner.tag == t; }
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			owner.SendMessage(methodName, value, options);
-		}
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
 		{
 			owner.SendMessageUpwards(methodName, value, options);
 		}
@@ -183,7 +162,6 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
 		internal Component CloneRaw() { return (Component)MemberwiseClone(); }
 		/// <summary>The engine's own work for this component in a physics step.</summary>
@@ -215,10 +193,8 @@ namespace UnityEngine
 		public static void print(object message) { Debug.Log(message); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Scene.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { Scene.Coroutines.RemoveAll(c => c.owner == this); }
 		/// <summary>Calls the named method after time seconds of game time.</summary>
 		public void Invoke(string methodName, float time) { Scene.Invokes.Add(new Scene.Pending(this, methodName, Time.time + time)); }
-		public void CancelInvoke() { Scene.Invokes.RemoveAll(p => p.target == this); }
 	}
 
 	public class Coroutine
@@ -229,9 +205,7 @@ namespace UnityEngine
 		internal int frame;
 	}
 
-	public class YieldInstruction { }
-
-	public class WaitForSeconds : YieldInstruction
+	public class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -239,9 +213,6 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class HideInInspector : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Class)]
-	public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 
 	/// <summary>The live scene: its objects, coroutines and pending invokes.</summary>
 	internal static class Scene
@@ -342,11 +313,11 @@ namespace UnityEngine
 			if (obj is not null) Doomed.Add(new KeyValuePair<Object, float>(obj, when));
 		}
 
-		internal static void RunDestroys(bool all)
+		internal static void RunDestroys()
 		{
 			foreach (KeyValuePair<Object, float> d in Doomed.ToArray())
 			{
-				if (!all && d.Value > Time.time) continue;
+				if (d.Value > Time.time) continue;
 				Doomed.Remove(d);
 				if (d.Key is GameObject g) DestroyNow(g);
 				else if (d.Key is Component c && c.gameObject != null)
@@ -392,11 +363,7 @@ namespace UnityEngine
 							if (typeof(Object).IsAssignableFrom(f.FieldType) && f.GetValue(c) is Object v && map.ContainsKey(v))
 								f.SetValue(c, map[v]);
 			foreach (Object o in map.Values)
-				if (o is Behaviour b && b.isActiveAndEnabled)
-				{
-					Call(b, "Awake");
-					Call(b, "OnEnable");
-				}
+				if (o is Behaviour b && b.isActiveAndEnabled) Call(b, "OnEnable");
 			return copy;
 		}
 		static GameObject CloneTree(GameObject g, Transform parent, Dictionary<Object, Object> map)

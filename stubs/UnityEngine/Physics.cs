@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, Impulse }
 
 	public struct Ray
 	{
@@ -92,15 +92,7 @@ namespace UnityEngine
 		internal override Vector3 BoxSize { get { return size; } }
 	}
 
-	/// <summary>An upright capsule, cast against as its bounding box.</summary>
-	public class CharacterController : Collider
-	{
-		public float radius = 0.5f;
-		public float height = 2f;
-		public Vector3 center;
-		internal override Vector3 BoxCenter { get { return center; } }
-		internal override Vector3 BoxSize { get { return new Vector3(radius * 2, height, radius * 2); } }
-	}
+	public class CharacterController : Collider { }
 
 	public class Rigidbody : Component
 	{
@@ -111,13 +103,7 @@ namespace UnityEngine
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			switch (mode)
-			{
-				case ForceMode.Force: velocity = velocity + force / mass * Time.fixedDeltaTime; break;
-				case ForceMode.Acceleration: velocity = velocity + force * Time.fixedDeltaTime; break;
-				case ForceMode.Impulse: velocity = velocity + force / mass; break;
-				default: velocity = velocity + force; break;
-			}
+			velocity = velocity + force / mass * (mode == ForceMode.Impulse ? 1 : Time.fixedDeltaTime);
 		}
 		public void AddRelativeForce(Vector3 force) { AddForce(transform.rotation * force); }
 		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force); }

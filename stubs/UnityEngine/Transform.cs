@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
 	public class Transform : Component
 	{
 		Transform parentTransform;
@@ -71,7 +69,6 @@ namespace UnityEngine
 			Vector3 s = lossyScale;
 			return new Vector3(local.x / s.x, local.y / s.y, local.z / s.z);
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 		public void LookAt(Transform target) { LookAt(target.position); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
@@ -82,19 +79,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>Turns by Euler angles in the object's own space.</summary>
-		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-		public void Rotate(Vector3 eulers, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self) localRotation = localRotation * q;
-			else rotation = q * rotation;
-		}
+		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
 
 		/// <summary>Moves by a vector in the object's own space.</summary>
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			position = position + (relativeTo == Space.Self ? rotation * translation : translation);
-		}
+		public void Translate(Vector3 translation) { position = position + rotation * translation; }
 	}
 }

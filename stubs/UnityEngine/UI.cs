@@ -16,7 +16,6 @@ namespace UnityEngine
 			if (duration <= 0 || Now >= start + duration) return to;
 			return Mathf.Lerp(from, to, (Now - start) / duration);
 		}
-		public void SetAlpha(float alpha) { from = to = alpha; duration = 0; }
 		internal void Fade(float alpha, float seconds, bool ignoreTimeScale)
 		{
 			from = GetAlpha();
@@ -32,7 +31,6 @@ namespace UnityEngine.UI
 {
 	public class Graphic : MonoBehaviour
 	{
-		public Color color = Color.white;
 		readonly CanvasRenderer canvas = new CanvasRenderer();
 		public CanvasRenderer canvasRenderer { get { return canvas; } }
 		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { canvas.Fade(alpha, duration, ignoreTimeScale); }
@@ -41,7 +39,6 @@ namespace UnityEngine.UI
 	public class Image : Graphic
 	{
 		float fill = 1;
-		public Sprite sprite;
 		public Sprite overrideSprite;
 		public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
 	}
