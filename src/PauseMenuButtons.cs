@@ -14,11 +14,13 @@ public class PauseMenuButtons : MonoBehaviour {
 		// Time.timeScale is global and survives scene loads, so a restart from the paused state
 		// would otherwise stay frozen.
 		Time.timeScale = 1;
+		StaticVariables.game_Pause = false;
 	}
 	
 	public void PausePressed()
 	{
 		Time.timeScale = 0;
+		StaticVariables.game_Pause = true;
 		Controls.SetActive(false);
 		GamePlayBtns.SetActive (false);
 		Pausebtn.SetActive (false);
@@ -41,6 +43,7 @@ public class PauseMenuButtons : MonoBehaviour {
 	public void ResumePressed()
 	{
 		Time.timeScale = 1;
+		StaticVariables.game_Pause = false;
 		// PausePressed hid both control sets; only the set matching the current driving mode comes
 		// back.
 		if(StaticVariables.PersonCarControls){

@@ -60,21 +60,13 @@ public class MenuTests : HostTest
 		Assert.Equal(new[] { "MainMenuScene" }, EngineHost.loads);
 	}
 
-	PauseMenuButtons Pause()
-	{
-		var p = Make("Pause").AddComponent<PauseMenuButtons>();
-		p.PauseObj = Make("P"); p.LaodingImg = Make("Li"); p.Controls = Make("C"); p.GamePlayBtns = Make("G"); p.Pausebtn = Make("Pb"); p.timeBar = Make("T");
-		p.PauseObj.SetActive(false); p.LaodingImg.SetActive(false);
-		return p;
-	}
-
 	[Fact]
 	public void PauseMenuPausesResumesAndGoesNext()
 	{
 		var p = Pause();
-		Time.timeScale = 0.5f; StaticVariables.GameOver = true;
+		Time.timeScale = 0.5f; StaticVariables.GameOver = StaticVariables.game_Pause = true;
 		EngineHost.Step();
-		Assert.True(Time.timeScale == 1 && !StaticVariables.GameOver);
+		Assert.True(Time.timeScale == 1 && !StaticVariables.GameOver && !StaticVariables.game_Pause);
 		p.PausePressed();
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(p.PauseObj.activeSelf && !p.Controls.activeSelf && !p.GamePlayBtns.activeSelf && !p.Pausebtn.activeSelf && !p.timeBar.activeSelf);

@@ -66,11 +66,13 @@ public class OnFootTests : HostTest
 	public void TouchJoystickBacksBelowTheLineAndIgnoresPauseAndMisses(float x, float y, bool pause, float speed)
 	{
 		var k = Knob(typeof(PlayerJoyStick));
-		StaticVariables.game_Pause = pause;
+		var m = Pause(); EngineHost.Step();
+		if (pause) m.PausePressed();
 		EngineHost.SetTouches(T(x, y)); EngineHost.Frames(2);
-		StaticVariables.game_Pause = false;
 		Assert.Equal(speed, P.CurrentSpeed);
 		Assert.Equal(speed != 0, k.transform.position != O);
+		m.ResumePressed(); EngineHost.Step();
+		Assert.Equal(speed != 0 || pause, k.transform.position != O);
 	}
 
 	[Fact]
