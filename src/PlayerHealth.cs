@@ -3,7 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// On the player's health bar Image. Each enemy shot takes its share off StaticVariables.PlayerHealth
-/// (1.0 when full) and the bar shows what is left.
+/// (1.0 when full), and the same share of Constants.playerTotalHealth off the health that level 5
+/// watches; the bar shows what is left.
 /// </summary>
 public class PlayerHealth : MonoBehaviour {
 
@@ -13,6 +14,7 @@ public class PlayerHealth : MonoBehaviour {
 	public void PlayerHealthHandle()
 	{
 		StaticVariables.PlayerHealth -= ShotDamage;
+		Constants.PlayerHealth -= ShotDamage * Constants.playerTotalHealth;
 		GetComponent<Image>().fillAmount = StaticVariables.PlayerHealth;
 		// An empty bar ends the level as the other enemy scripts do.
 		if (StaticVariables.PlayerHealth <= 0)

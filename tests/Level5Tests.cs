@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class Level5Tests : HostTest
@@ -28,17 +29,23 @@ public class Level5Tests : HostTest
 		EngineHost.Step();
 	}
 
+	EnemyScript Robber()
+	{
+		var r = Make("Robber"); r.AddComponent<Animation>(); var e = r.AddComponent<EnemyScript>();
+		e.anim = new EnemyScript.Anim { FireAnimation = new AnimationClip { name = "Fire" }, DeathAnimation = new AnimationClip { name = "Die" } };
+		for (int i = 0; i < 5; i++) Make("c", "Untagged", r);
+		r.transform.GetChild(4).gameObject.AddComponent<SpriteRenderer>();
+		e.Player = Make("Player"); e.prefab_timer = gc.prefab_timer;
+		return e;
+	}
+
 	[Fact]
 	public void RobberKillsCountToTwentyFiveThenLevelSixUnlocksAndGameStops()
 	{
 		PlayerPrefs.SetInt(Constants.PLAYER_PREF_LEVELS_UNLOCKED, 5);
 		var lc = Make("LevelCompleteLayer");
 		Level();
-		var r = Make("Robber"); r.AddComponent<Animation>(); var e = r.AddComponent<EnemyScript>();
-		e.anim = new EnemyScript.Anim { DeathAnimation = new AnimationClip { name = "Die" } };
-		for (int i = 0; i < 5; i++) Make("c", "Untagged", r);
-		r.transform.GetChild(4).gameObject.AddComponent<SpriteRenderer>();
-		e.Player = Make("Player"); e.prefab_timer = gc.prefab_timer;
+		var e = Robber();
 		for (int i = 0; i < 10; i++) e.EnemyDeath();
 		EngineHost.Step();
 		Assert.Equal("0/25", gc.EnemiesKillsText.text);
@@ -87,10 +94,15 @@ public class Level5Tests : HostTest
 	public void BloodFlashesBelowHalfHealthAtMostEveryThreeSeconds()
 	{
 		Constants.isGameSlow = false; Constants.TimeForWave = 1;
-		Level(); Constants.PlayerHealth = 50;
-		EngineHost.Run(3.2f);
+		Level(); var e = Robber();
+		e.insideBank = false; e.MuzzleFlash = Make("Flash"); StaticVariables.LevelDistance = 20;
+		e.PlayerHealthSript = Make("Bar").AddComponent<Image>().gameObject.AddComponent<PlayerHealth>();
+		(e.SoundManager = Make("Sounds")).AddComponent<AudioSource>();
+		e.SoundManager.AddComponent<SoundManagerScript>();
+		EngineHost.Run(8.5f);
+		Assert.Equal(50f, Constants.PlayerHealth);
 		Assert.False(blood.activeSelf);
-		Constants.PlayerHealth = 49; EngineHost.Step();
+		EngineHost.Run(0.68f);
 		var sr = blood.GetComponent<SpriteRenderer>();
 		Assert.True(blood.activeSelf);
 		Assert.Equal(0f, sr.color.a);
