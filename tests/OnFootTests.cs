@@ -293,15 +293,19 @@ public class OnFootTests : HostTest
 	}
 
 	[Fact]
-	public void BulletBoxRefillsTheMagazineWhileBoxesLast()
+	public void ReleasedFireButtonReloadsAnEmptyMagazineWhileBoxesLast()
 	{
 		var g = Gun(1); g.BulletsLeft = 3;
-		Rig(g);
+		Rig(g); P.IsAimed = true;
 		P.PInventory.Items.Add(new TPSA_InventoryItem { Name = "Box", Id = 1, Type = TPSA_Object.Type.BulletBox, Qtd = 1 });
-		EngineHost.Step();
-		W.UseBulletBox(); Assert.Equal(10, g.BulletsLeft);
-		g.BulletsLeft = 3; W.UseBulletBox(); Assert.Equal(3, g.BulletsLeft);
-		EngineHost.Step(); Assert.Equal(0, g.BulletBoxCount);
+		var f = Make("Fire", "Fire").AddComponent<FireButtonHandle>();
+		f.OnPointerDown(null); EngineHost.Frames(3);
+		Assert.Equal(0, g.BulletsLeft); Assert.Equal(1, g.BulletBoxCount);
+		f.OnPointerUp(null); EngineHost.Step();
+		Assert.Equal(10, g.BulletsLeft); Assert.Equal(0, g.BulletBoxCount);
+		f.OnPointerDown(null); EngineHost.Frames(10);
+		f.OnPointerUp(null); EngineHost.Step();
+		Assert.Equal(0, g.BulletsLeft);
 	}
 
 	[Fact]

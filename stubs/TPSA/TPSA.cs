@@ -1,6 +1,7 @@
 // Stand-in for the third-person shooter kit that TPSA_WeaponController belongs to: the player
 // controller, camera, weapon configuration, inventory, damage record, particles, sounds and
-// pick-ups, with only the members that the game's scripts call. No character animation or IK.
+// pick-ups, with only the members that the game's scripts call. The player controller fires and
+// reloads through the weapon controller. No character animation or IK.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -119,7 +120,8 @@ public class TPSA_AimController
 
 /// <summary>
 /// Moves the living player forward at CurrentSpeed and, while aimed with a weapon in hand, fires
-/// the weapon controller on its object each frame that the game's fire button is held.
+/// the weapon controller on its object each frame that the game's fire button is held. With the
+/// button up and the held weapon's magazine empty, it has the weapon controller reload.
 /// </summary>
 public class TPSA_PlayerController : MonoBehaviour
 {
@@ -151,6 +153,10 @@ public class TPSA_PlayerController : MonoBehaviour
 		if (IsAimed && WeaponId != 0 && StaticVariables.FireCheck)
 		{
 			GetComponent<TPSA_WeaponController>().WhileShooting();
+		}
+		if (WeaponId != 0 && !StaticVariables.FireCheck && GetComponent<TPSA_WeaponController>().CurrentSelectedWeapon.BulletsLeft == 0)
+		{
+			GetComponent<TPSA_WeaponController>().WhileReloading();
 		}
 	}
 
