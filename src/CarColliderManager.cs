@@ -22,9 +22,9 @@ public class CarColliderManager : MonoBehaviour
 		if(other.gameObject.tag=="ParkingPoint")
 		{
 			StaticVariables.ParkingReached=true;
-			// LevelId counts from 1, so robber groups are indexed LevelId-1. The array needs one
-			// entry per level.
-			insideBankRobbers[StaticVariables.LevelId-1].SetActive(true);
+			// LevelCount counts from 1, so robber groups are indexed LevelCount-1. The array needs
+			// one entry per level.
+			insideBankRobbers[StaticVariables.LevelCount-1].SetActive(true);
 			DoorCollider.SetActive(true);
 			ParkingPoint.SetActive(false);
 			Controls.SetActive(false);

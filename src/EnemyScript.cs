@@ -230,7 +230,7 @@ public class EnemyScript : MonoBehaviour
 		{
 			GetComponent<NavMeshAgent>().enabled=false;
 		}
-		if(StaticVariables.LevelId==9)
+		if(StaticVariables.LevelCount==9)
 		{
 			gameObject.SetActive(false);
 		}
@@ -241,7 +241,7 @@ public class EnemyScript : MonoBehaviour
 	void MidLevel()
 	{
 		// On level 9, the fifth kill marks the middle of the level.
-		if(StaticVariables.LevelId==9 && StaticVariables.noOfEnemyKilled==5)
+		if(StaticVariables.LevelCount==9 && StaticVariables.noOfEnemyKilled==5)
 		{
 			StaticVariables.MidLevel=true;
 		}

@@ -239,7 +239,7 @@ public class DrivingTests : HostTest
 	[Fact]
 	public void ParkingPointOpensTheBankAndDoorButtonFollowsCarContact()
 	{
-		StaticVariables.LevelId = 2;
+		StaticVariables.LevelCount = 2;
 		Car(); car.AddComponent<BoxCollider>(); var rb = car.AddComponent<Rigidbody>();
 		var m = car.AddComponent<CarColliderManager>();
 		var pp = Make("PP", "ParkingPoint"); pp.AddComponent<BoxCollider>();

@@ -28,7 +28,7 @@ public class EnemyTests : HostTest
 	EnemyScript Robber(float d, bool bank = false)
 	{
 		StaticVariables.LevelDistance = 20;
-		StaticVariables.LevelId = 1;
+		StaticVariables.LevelCount = 1;
 		StaticVariables.TotalEnemies = 1;
 		PlayerPrefs.SetInt(Constants.GAME_SOUNDS, 1);
 		MakePlayer(d);
@@ -166,7 +166,7 @@ public class EnemyTests : HostTest
 	public void DeathCountsOnceAndChecksLevelEndAndLevelNineMiddle(int level, int before, bool done, bool mid)
 	{
 		var e = Robber(10);
-		StaticVariables.LevelId = level;
+		StaticVariables.LevelCount = level;
 		StaticVariables.TotalEnemies = 5;
 		StaticVariables.noOfEnemyKilled = before;
 		int raised = 0;
