@@ -150,13 +150,14 @@ public class TPSA_PlayerController : MonoBehaviour
 			return;
 		}
 		transform.Translate(Vector3.forward * CurrentSpeed * Time.deltaTime);
+		TPSA_WeaponController weapons = GetComponent<TPSA_WeaponController>();
 		if (IsAimed && WeaponId != 0 && StaticVariables.FireCheck)
 		{
-			GetComponent<TPSA_WeaponController>().WhileShooting();
+			weapons.WhileShooting();
 		}
-		if (WeaponId != 0 && !StaticVariables.FireCheck && GetComponent<TPSA_WeaponController>().CurrentSelectedWeapon.BulletsLeft == 0)
+		if (WeaponId != 0 && !StaticVariables.FireCheck && weapons.CurrentSelectedWeapon.BulletsLeft == 0)
 		{
-			GetComponent<TPSA_WeaponController>().WhileReloading();
+			weapons.WhileReloading();
 		}
 	}
 
