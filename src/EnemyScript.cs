@@ -240,8 +240,9 @@ public class EnemyScript : MonoBehaviour
 
 	void MidLevel()
 	{
-		// On level 9, the fifth kill marks the middle of the level.
-		if(StaticVariables.LevelCount==9 && StaticVariables.noOfEnemyKilled==5)
+		// On level 9, the fifth kill marks the middle of the level; a sixth kill within the 2 s
+		// delay has already raised the count.
+		if(StaticVariables.LevelCount==9 && StaticVariables.noOfEnemyKilled>=5)
 		{
 			StaticVariables.MidLevel=true;
 		}

@@ -62,7 +62,7 @@ public class GameControllerLevel5 : MonoBehaviour {
 			StartCoroutine(Levelcompletion());
 		}
 		
-		else if(Constants.PlayerHealth<0.0f && Constants.isGameOver==false){
+		else if(Constants.PlayerHealth<=0.0f && Constants.isGameOver==false){
 			Constants.isGameOver = true;
 			GameOver();
 		}
@@ -119,7 +119,7 @@ public	void InitializeGameValues()
 	public void GameReload()
 	{
 		Constants.isGameOver=false;
-		Application.LoadLevel("Level1");
+		Application.LoadLevel(Application.loadedLevel);
 	}
 	
 	public void GoToMainMenu()

@@ -8,6 +8,7 @@ public class Level9AI : MonoBehaviour {
 	public GameObject PlayerHealth;
 	public GameObject RedImage;
 	bool AnimationCheck=true;
+	bool LevelFailCheck=true;
 	// Use this for initialization
 	void Start () {
 		ShootingPlayer = FindObjectOfType(typeof(TPSA_PlayerController)) as TPSA_PlayerController;
@@ -40,10 +41,10 @@ public class Level9AI : MonoBehaviour {
 			gameObject.GetComponent<NavMeshAgent>().enabled = true;
 			StaticVariables.FirstFireCheck=false;
 		}
-		// Needs fillAmount to reach exactly 0. It stays true on every later frame, so Die and the
-		// fail load repeat each frame.
-		if(PlayerHealth.GetComponent<UnityEngine.UI.Image>().fillAmount==0)
+		// Needs fillAmount to reach exactly 0. LevelFailCheck lets Die and the fail load run once.
+		if(PlayerHealth.GetComponent<UnityEngine.UI.Image>().fillAmount==0 && LevelFailCheck)
 		{
+			LevelFailCheck=false;
 			ShootingPlayer.Die();
 			StartCoroutine(waitLevelFail());
 		}

@@ -25,8 +25,8 @@ public class PlayerJoyStick : MonoBehaviour {
 
 	public TPSA_PlayerController PlayerMove;
 	/// <summary>
-	/// Index into the current touch list, not a finger id, so it points at a different touch if
-	/// earlier touches end.
+	/// Finger id of the touch that holds the knob, so it stays with that finger when earlier
+	/// touches end.
 	/// </summary>
 	private int touchToWatch = -1;
 	int animIndex = 3;
@@ -69,7 +69,7 @@ public class PlayerJoyStick : MonoBehaviour {
 						if( guiTexture.HitTest(Input.GetTouch(i).position))
 						{
 							isJoyStickTouched=true;
-							touchToWatch = i;
+							touchToWatch = Input.GetTouch(i).fingerId;
 							break;
 						}
 					}
@@ -105,8 +105,13 @@ public class PlayerJoyStick : MonoBehaviour {
 	
 	Vector3 moveJoyStick()
 	{
-				float joyX = Input.GetTouch(touchToWatch).position.x/Screen.width;
-				float joyY = Input.GetTouch(touchToWatch).position.y/Screen.height;
+				// The first touch stands in once the watched finger has lifted.
+				Touch watched = Input.GetTouch(0);
+				for( int i=0;i<Input.touchCount;i++)
+					if( Input.GetTouch(i).fingerId == touchToWatch)
+						watched = Input.GetTouch(i);
+				float joyX = watched.position.x/Screen.width;
+				float joyY = watched.position.y/Screen.height;
 				Vector3 joyPos = Vector3.ClampMagnitude(new Vector3(joyX - joystickOrigionalpos.x, joyY - joystickOrigionalpos.y, 0.0f), maxJoyDelta) + joystickOrigionalpos;
 				joyDelta = new Vector3(-1*(joyPos.y - joystickOrigionalpos.y), 0.0f, joyPos.x - joystickOrigionalpos.x);
 				distanceSpeed = Vector3.Distance(joyPos, joystickOrigionalpos);

@@ -265,9 +265,15 @@ public class TPSA_WeaponController : MonoBehaviour
         }
         else
         {
-            // From empty hands this picks index 0; SelectWeaponByIndex does nothing if that weapon
-            // is not owned, so the player can stay empty-handed.
-            SelectWeaponByIndex(0);
+            // From empty hands this picks the first owned weapon.
+            for (int i = 0; i < Weapons.Length; i++)
+            {
+                if (Weapons[i].HasWeapon)
+                {
+                    SelectWeaponByIndex(i);
+                    return;
+                }
+            }
         }
     }
 
@@ -304,9 +310,15 @@ public class TPSA_WeaponController : MonoBehaviour
         }
         else
         {
-            // From empty hands, cycling backward starts at the last slot, which also needs to be
-            // owned.
-            SelectWeaponByIndex((Weapons.Length - 1));
+            // From empty hands, cycling backward picks the last owned weapon.
+            for (int i = Weapons.Length - 1; i >= 0; i--)
+            {
+                if (Weapons[i].HasWeapon)
+                {
+                    SelectWeaponByIndex(i);
+                    return;
+                }
+            }
         }
     }
 

@@ -7,6 +7,7 @@ public class lookAt : MonoBehaviour {
 	public GameObject RedImage;
 	public GameObject police;
 	bool AnimationCheck = true;
+	bool LevelFailCheck = true;
 	public TPSA_PlayerController ShootingPlayer;
 	// Use this for initialization
 	void Start () {
@@ -17,9 +18,9 @@ public class lookAt : MonoBehaviour {
 	void Update () {
 		// The player controller is looked up every frame.
 		ShootingPlayer = FindObjectOfType<TPSA_PlayerController>();
-		// At empty health this kills the player and loads "ObjectiveFail" after 2 s; the check
-		// repeats each frame.
-		if (PlayerHealth.GetComponent<UnityEngine.UI.Image>().fillAmount == 0) {
+		// At empty health this kills the player once and loads "ObjectiveFail" after 2 s.
+		if (PlayerHealth.GetComponent<UnityEngine.UI.Image>().fillAmount == 0 && LevelFailCheck) {
+			LevelFailCheck = false;
 			ShootingPlayer.Die ();
 			StartCoroutine(waitLevelFail());
 		}

@@ -161,6 +161,7 @@ public class EnemyTests : HostTest
 
 	[Theory]
 	[InlineData(9, 4, true, true)]
+	[InlineData(9, 5, false, true)]
 	[InlineData(9, 3, false, false)]
 	[InlineData(1, 4, true, false)]
 	public void DeathCountsOnceAndChecksLevelEndAndLevelNineMiddle(int level, int before, bool done, bool mid)
@@ -200,6 +201,8 @@ public class EnemyTests : HostTest
 		bar.fillAmount = 0.0005f;
 		EngineHost.Frames(2);
 		Assert.False(pc.IsAimed);
+		pc.IsAimed = true; EngineHost.Step();
+		Assert.Equal(fail >= 0, pc.IsAimed);
 		Assert.Equal(fail == 0, EngineHost.loads.Count > 0);
 		EngineHost.Run(fail > 0 ? 1.9f : 0);
 		Assert.Equal(fail == 0, EngineHost.loads.Count > 0);

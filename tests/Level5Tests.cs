@@ -85,9 +85,9 @@ public class Level5Tests : HostTest
 		EngineHost.Step();
 		Assert.Equal(health > 0, Constants.IsLevelCompleted);
 		Assert.Equal(after, PlayerPrefs.GetInt(StaticVariables.LevelString));
-		Assert.Equal(health < 0, Constants.isGameOver);
-		Assert.Equal(health < 0, gc.GameOverLayer.activeSelf && blood.activeSelf);
-		Assert.Equal(health < 0 ? 0f : 1f, Time.timeScale);
+		Assert.Equal(health <= 0, Constants.isGameOver);
+		Assert.Equal(health <= 0, gc.GameOverLayer.activeSelf && blood.activeSelf);
+		Assert.Equal(health <= 0 ? 0f : 1f, Time.timeScale);
 	}
 
 	[Fact]
@@ -123,9 +123,10 @@ public class Level5Tests : HostTest
 		Assert.Equal(1f, Time.timeScale);
 		gc.enabled = false; EventBroadcaster.EnemySoldierDestroyed();
 		Assert.Equal(0, gc.NoOfEnemiesDestroyed);
+		Application.loadedLevel = 99; gc.GameReload(); EngineHost.Step();
 		Constants.isGameOver = true; gc.GoToMainMenu(); EngineHost.Step();
 		Assert.False(Constants.isGameOver);
-		Assert.Equal(new[] { "MainMenuScene" }, EngineHost.loads);
+		Assert.Equal(new[] { "99", "MainMenuScene" }, EngineHost.loads);
 	}
 
 	[Theory]

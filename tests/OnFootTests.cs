@@ -76,6 +76,17 @@ public class OnFootTests : HostTest
 	}
 
 	[Fact]
+	public void TouchJoystickKeepsItsFingerWhenAnEarlierOneLifts()
+	{
+		var k = Knob(typeof(PlayerJoyStick));
+		EngineHost.SetTouches(T(700, 300, 1), T(140, 104, 2)); EngineHost.Step();
+		var held = k.transform.position;
+		EngineHost.SetTouches(T(140, 104, 2), T(96, 24, 3)); EngineHost.Step();
+		Assert.Equal(held, k.transform.position);
+		Assert.Equal(1.5f, P.CurrentSpeed);
+	}
+
+	[Fact]
 	public void TouchJoystickAlignsOncePerDrag()
 	{
 		Knob(typeof(PlayerJoyStick));
@@ -125,6 +136,7 @@ public class OnFootTests : HostTest
 		Assert.Equal(held, k.transform.position);
 		EngineHost.SetTouches(T(140, 104, 3, TouchPhase.Ended)); EngineHost.Step();
 		Assert.Equal(O, k.transform.position);
+		Assert.False(StaticVariables.isHorseMoving);
 	}
 
 	[Fact]
@@ -169,6 +181,9 @@ public class OnFootTests : HostTest
 		Assert.Null(W.PickUpWeapon(9));
 		W.PickUpWeapon(2);
 		Assert.True(P.WeaponId == 2 && W.Weapons[1].WeaponGM.activeSelf && !W.Weapons[2].WeaponGM.activeSelf);
+		W.Weapons[0].HasWeapon = W.Weapons[2].HasWeapon = false;
+		W.DeactivateAllWeapons(); W.SelectNextWeapon(); Assert.Equal(2, P.WeaponId);
+		W.DeactivateAllWeapons(); W.SelectPrevWeapon(); Assert.Equal(2, P.WeaponId);
 	}
 
 	[Theory]
