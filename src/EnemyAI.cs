@@ -33,7 +33,7 @@ public class EnemyAI : MonoBehaviour
         {
             // The drain runs per frame, not per second: from full it takes 1250 frames, about 21 s
             // at 60 fps.
-            PlayerHealth.GetComponent<Image>().fillAmount -= 0.0008f; ;
+            PlayerHealth.GetComponent<Image>().fillAmount -= 0.0008f;
             transform.LookAt(GameObject.FindWithTag("Player").transform.position);
             // The agent is disabled so the enemy stands and faces the player. This class never
             // re-enables it.

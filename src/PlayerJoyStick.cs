@@ -87,7 +87,7 @@ public class PlayerJoyStick : MonoBehaviour {
             
 			if(isJoyStickTouched  && Input.touchCount > 0)
 			{
-					if( Input.GetTouch(0).position.x < Screen.width/1 )
+					if( Input.GetTouch(0).position.x < Screen.width )
 					{
 						joyTrans.position = moveJoyStick();
 						 moveHorseWithRotation();

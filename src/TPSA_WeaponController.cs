@@ -92,7 +92,7 @@ public class TPSA_WeaponController : MonoBehaviour
 
         // The zoom overlay is shown only while the scope is on, the weapon has one, and the player
         // is aiming, since DrawCrosshair follows IsAimed below.
-        if (ActivateScope && CurrentSelectedWeapon != null && CurrentSelectedWeapon.UseScope && CurrentSelectedWeapon != null && CurrentSelectedWeapon.Scope != null && DrawCrosshair)
+        if (ActivateScope && CurrentSelectedWeapon != null && CurrentSelectedWeapon.UseScope && CurrentSelectedWeapon.Scope != null && DrawCrosshair)
         {
             ZoomView.SetActive(true);
         }
@@ -937,7 +937,7 @@ public class TPSA_WeaponController : MonoBehaviour
         rg.GetComponent<Collider>().isTrigger = false;
         // Velocity is cleared before the impulse so the launch speed comes only from
         // GetStartingVelocity.
-        rg.GetComponent<Rigidbody>().velocity = Vector3.zero;
-        rg.GetComponent<Rigidbody>().AddForce(PController.GetStartingVelocity(), ForceMode.Impulse);
+        rg.velocity = Vector3.zero;
+        rg.AddForce(PController.GetStartingVelocity(), ForceMode.Impulse);
     }
 }
