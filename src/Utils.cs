@@ -7,15 +7,13 @@ public class Utils {
 	/// </summary>
 	public  static float getX(float valX) {		
 		float perX = (valX/960f)*100;
-		float finalx = (perX/100f)*Screen.width;
-		return finalx;
+		return (perX/100f)*Screen.width;
 	}
 	 
 	public static float getY(float valY) {
 		
 		float perY = (valY/640f)*100;
-		float finaly = (perY/100f)*Screen.height;
-		return finaly;
+		return (perY/100f)*Screen.height;
 	}
 	
 	/// <summary>
@@ -30,15 +28,13 @@ public class Utils {
 	/// </summary>
 	public static float percX(float valX) {
 		float perX = (valX/960f)*100;
-		float finalx = (perX/100f)*Screen.width;
-		return finalx;
+		return (perX/100f)*Screen.width;
 	}
 	 
 	public static float percY(float valY) {
 		
 		float perY = (valY/640f)*100;
-		float finaly = (perY/100f)*Screen.height;
-		return finaly;
+		return (perY/100f)*Screen.height;
 		
 		
 	}
@@ -54,9 +50,7 @@ public class Utils {
 	/// </summary>
 	public static void makeMultiresObject(Transform obj){
 		float x_scale = obj.localScale.x;
-		float y_scale = obj.localScale.y;
 		float new_x_scale = (x_scale*640f/960f)*Screen.width/Screen.height;
-		float new_y_scale = (y_scale*960f/640f)*Screen.width/Screen.height;
 
 		obj.localScale = new Vector3(new_x_scale,obj.localScale.y,obj.localScale.z);
 		float new_x_posn = (obj.localPosition.x*640f/960f)*Screen.width/Screen.height;
@@ -65,8 +59,7 @@ public class Utils {
 	}
 	public static float getMultiObjectX(Transform obj){
 		float x_scale = obj.localScale.x;
-		float new_x_scale = (x_scale*640f/960f)*Screen.width/Screen.height;
-		return new_x_scale;
+		return (x_scale*640f/960f)*Screen.width/Screen.height;
 	}
 	
 	/// <summary>
@@ -75,13 +68,11 @@ public class Utils {
 	/// </summary>
 	public static float getMultiObjectY(Transform obj){
 		float y_scale = obj.localScale.y;
-		float new_y_scale = (y_scale*960f/640f)*Screen.width/Screen.height;
-		return new_y_scale;
+		return (y_scale*960f/640f)*Screen.width/Screen.height;
 	}
 
 	public static float getMultiObjPosX(float x){
-		float new_x_posn = (x*640f/960f)*Screen.width/Screen.height;
-		return new_x_posn;
+		return (x*640f/960f)*Screen.width/Screen.height;
 	}
 
 	/// <summary>
