@@ -213,11 +213,11 @@ public class EnemyScript : MonoBehaviour
 	/// <param name="delay_">Delay_ for every Seconds.</param>
 	private Timer CreateTimer(float delay_)
 	{
-		GameObject timertemp = (GameObject)GameObject.Instantiate(prefab_timer, Vector3.zero, Quaternion.identity);
-		Timer temptimer = timertemp.GetComponent<Timer>();
-		temptimer.SetTimeDuration(delay_);
+		GameObject timerObject = (GameObject)GameObject.Instantiate(prefab_timer, Vector3.zero, Quaternion.identity);
+		Timer timer = timerObject.GetComponent<Timer>();
+		timer.SetTimeDuration(delay_);
 		
-		return temptimer;
+		return timer;
 	}
 	void LevelCompleted()
 	{

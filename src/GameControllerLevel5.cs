@@ -140,12 +140,12 @@ public	void InitializeGameValues()
 
 	private Timer CreateTimer(float delay_)
 	{
-		GameObject temp;
-		temp = (GameObject) Instantiate(prefab_timer, Vector3.zero, Quaternion.identity);
-		Timer _timerScript = temp.GetComponent<Timer>();
+		GameObject timerObject;
+		timerObject = (GameObject) Instantiate(prefab_timer, Vector3.zero, Quaternion.identity);
+		Timer timer = timerObject.GetComponent<Timer>();
 		
-		_timerScript.SetTimeDuration(delay_);
-		return _timerScript;
+		timer.SetTimeDuration(delay_);
+		return timer;
 	}
 
 	IEnumerator Levelcompletion()

@@ -39,23 +39,23 @@ public class HitOtherCar : MonoBehaviour {
 			// Child 1 of a struck car is switched on and child 0 switched off. Child 2 must hold
 			// the wheels, since the loop below detaches them.
 			Col.gameObject.transform.GetChild(1).gameObject.SetActive(true);
-			GameObject temp = Col.collider.gameObject.transform.GetChild(2).gameObject;
+			GameObject wheelParent = Col.collider.gameObject.transform.GetChild(2).gameObject;
 			// Each wheel gets its own body and collider, then leaves the car so it can fly free.
 			// On level 10 WheelRotationScript is left running.
-			for(int i = temp.transform.childCount - 1 ; i >= 0 ; i--)
+			for(int i = wheelParent.transform.childCount - 1 ; i >= 0 ; i--)
 			{
-				temp.transform.GetChild(i).gameObject.AddComponent<Rigidbody>().AddForce(transform.up * 10000);
-				temp.transform.GetChild(i).gameObject.GetComponent<Rigidbody>().mass = 10;
-				temp.transform.GetChild(i).transform.gameObject.AddComponent<BoxCollider>();
-				temp.transform.GetChild(i).transform.SetParent(null);
+				wheelParent.transform.GetChild(i).gameObject.AddComponent<Rigidbody>().AddForce(transform.up * 10000);
+				wheelParent.transform.GetChild(i).gameObject.GetComponent<Rigidbody>().mass = 10;
+				wheelParent.transform.GetChild(i).transform.gameObject.AddComponent<BoxCollider>();
+				wheelParent.transform.GetChild(i).transform.SetParent(null);
 			}
 
 			Col.gameObject.GetComponent<Rigidbody>().isKinematic = false;
 			// The struck car is made heavy (mass 200) and launched up with a force ten times the
 			// wheels' 10000.
-			Rigidbody mx  = Col.collider.gameObject.transform.GetComponentInParent<Rigidbody>();
-			mx.mass = 200;
-			mx.AddForce(transform.up * 100000);
+			Rigidbody struckBody  = Col.collider.gameObject.transform.GetComponentInParent<Rigidbody>();
+			struckBody.mass = 200;
+			struckBody.AddForce(transform.up * 100000);
 
 			Col.gameObject.transform.GetChild(0).gameObject.SetActive(false);
 			Col.gameObject.GetComponent<NavMeshAgent>().speed = 0;
@@ -86,14 +86,14 @@ public class HitOtherCar : MonoBehaviour {
 		FireParticals.SetActive(true);
 		Col.collider.gameObject.transform.GetComponentInParent<NavMeshAgent>().enabled = false;
 		
-		GameObject temp = Col.collider.gameObject.transform.GetChild(2).gameObject;
-		for(int i = temp.transform.childCount - 1 ; i >= 0 ; i--)
+		GameObject wheelParent = Col.collider.gameObject.transform.GetChild(2).gameObject;
+		for(int i = wheelParent.transform.childCount - 1 ; i >= 0 ; i--)
 		{
-			temp.transform.GetChild(i).gameObject.AddComponent<Rigidbody>().AddForce(transform.up * 10000);
-			temp.transform.GetChild(i).gameObject.GetComponent<Rigidbody>().mass = 10;
-			temp.transform.GetChild(i).transform.gameObject.AddComponent<BoxCollider>();
-			temp.transform.GetChild(i).GetComponent<WheelRotationScript>().enabled = false;
-			temp.transform.GetChild(i).transform.SetParent(null);
+			wheelParent.transform.GetChild(i).gameObject.AddComponent<Rigidbody>().AddForce(transform.up * 10000);
+			wheelParent.transform.GetChild(i).gameObject.GetComponent<Rigidbody>().mass = 10;
+			wheelParent.transform.GetChild(i).transform.gameObject.AddComponent<BoxCollider>();
+			wheelParent.transform.GetChild(i).GetComponent<WheelRotationScript>().enabled = false;
+			wheelParent.transform.GetChild(i).transform.SetParent(null);
 		}
 		Col.gameObject.GetComponent<Rigidbody>().isKinematic = false;
 		// Slows time to 0.3 for the crash. The wait coroutine raises it back to 1 after 1.5 + 3 s
@@ -101,9 +101,9 @@ public class HitOtherCar : MonoBehaviour {
 		Time.timeScale = 0.3f;
 		// Starts wait twice per hit, so both copies restore the controls and time scale in turn.
 		StartCoroutine(wait(Col));
-		Rigidbody mx  = Col.collider.gameObject.transform.GetComponentInParent<Rigidbody>();
-		mx.mass = 200;
-		mx.AddForce(transform.up * 100000);
+		Rigidbody struckBody  = Col.collider.gameObject.transform.GetComponentInParent<Rigidbody>();
+		struckBody.mass = 200;
+		struckBody.AddForce(transform.up * 100000);
 
 		Col.gameObject.transform.GetChild(0).gameObject.SetActive(false);
 		Col.gameObject.GetComponent<NavMeshAgent>().speed = 0;
@@ -126,22 +126,22 @@ public class HitOtherCar : MonoBehaviour {
 		Pivots[1].SetActive(true);
 		Col.collider.gameObject.transform.GetComponentInParent<NavMeshAgent>().enabled = false;
 		
-		GameObject temp = Col.collider.gameObject.transform.GetChild(2).gameObject;
-		for(int i = temp.transform.childCount - 1 ; i >= 0 ; i--)
+		GameObject wheelParent = Col.collider.gameObject.transform.GetChild(2).gameObject;
+		for(int i = wheelParent.transform.childCount - 1 ; i >= 0 ; i--)
 		{
-			temp.transform.GetChild(i).gameObject.AddComponent<Rigidbody>().AddForce(transform.up * 10000);
-			temp.transform.GetChild(i).gameObject.GetComponent<Rigidbody>().mass = 10;
-			temp.transform.GetChild(i).transform.gameObject.AddComponent<BoxCollider>();
-			temp.transform.GetChild(i).GetComponent<WheelRotationScript>().enabled = false;
-			temp.transform.GetChild(i).transform.SetParent(null);
+			wheelParent.transform.GetChild(i).gameObject.AddComponent<Rigidbody>().AddForce(transform.up * 10000);
+			wheelParent.transform.GetChild(i).gameObject.GetComponent<Rigidbody>().mass = 10;
+			wheelParent.transform.GetChild(i).transform.gameObject.AddComponent<BoxCollider>();
+			wheelParent.transform.GetChild(i).GetComponent<WheelRotationScript>().enabled = false;
+			wheelParent.transform.GetChild(i).transform.SetParent(null);
 		}
 		Col.gameObject.GetComponent<Rigidbody>().isKinematic = false;
 		// A moving car slows time further, to 0.1, until the first wait restores 0.3.
 		Time.timeScale = 0.1f;
 		StartCoroutine(wait(Col));
-		Rigidbody mx  = Col.collider.gameObject.transform.GetComponentInParent<Rigidbody>();
-		mx.mass = 200;
-		mx.AddForce(transform.up * 100000);
+		Rigidbody struckBody  = Col.collider.gameObject.transform.GetComponentInParent<Rigidbody>();
+		struckBody.mass = 200;
+		struckBody.AddForce(transform.up * 100000);
 
 		Col.gameObject.transform.GetChild(0).gameObject.SetActive(false);
 		Col.gameObject.GetComponent<NavMeshAgent>().speed = 0;
@@ -171,21 +171,21 @@ public class HitOtherCar : MonoBehaviour {
 		FireParticals.SetActive(true);
 		Col.collider.gameObject.transform.GetComponentInParent<NavMeshAgent>().enabled = false;
 		 
-		GameObject temp = Col.collider.gameObject.transform.GetChild(2).gameObject;
-		for(int i = temp.transform.childCount - 1 ; i >= 0 ; i--)
+		GameObject wheelParent = Col.collider.gameObject.transform.GetChild(2).gameObject;
+		for(int i = wheelParent.transform.childCount - 1 ; i >= 0 ; i--)
 		{
-			temp.transform.GetChild(i).gameObject.AddComponent<Rigidbody>().AddForce(transform.up * 10000);
-			temp.transform.GetChild(i).gameObject.GetComponent<Rigidbody>().mass = 10;
-			temp.transform.GetChild(i).transform.gameObject.AddComponent<BoxCollider>();
-			temp.transform.GetChild(i).GetComponent<WheelRotationScript>().enabled = false;
-			temp.transform.GetChild(i).transform.SetParent(null);
+			wheelParent.transform.GetChild(i).gameObject.AddComponent<Rigidbody>().AddForce(transform.up * 10000);
+			wheelParent.transform.GetChild(i).gameObject.GetComponent<Rigidbody>().mass = 10;
+			wheelParent.transform.GetChild(i).transform.gameObject.AddComponent<BoxCollider>();
+			wheelParent.transform.GetChild(i).GetComponent<WheelRotationScript>().enabled = false;
+			wheelParent.transform.GetChild(i).transform.SetParent(null);
 		}
 		Col.gameObject.GetComponent<Rigidbody>().isKinematic = false;
 		Time.timeScale = 0.3f;
 		StartCoroutine(wait(Col));
-		Rigidbody mx  = Col.collider.gameObject.transform.GetComponentInParent<Rigidbody>();
-		mx.mass = 200;
-		mx.AddForce(transform.up * 100000);
+		Rigidbody struckBody  = Col.collider.gameObject.transform.GetComponentInParent<Rigidbody>();
+		struckBody.mass = 200;
+		struckBody.AddForce(transform.up * 100000);
 
 		Col.gameObject.transform.GetChild(0).gameObject.SetActive(false);
 		Col.gameObject.GetComponent<NavMeshAgent>().speed = 0;
@@ -203,9 +203,9 @@ public class HitOtherCar : MonoBehaviour {
 		// stops a second hit from counting.
 		if(Col.gameObject.tag == "Head" && gameObject.GetComponent<VehicleControl>().accel > 0.3f)
 		{
-			Rigidbody m  = Col.collider.gameObject.transform.GetComponentInParent<Rigidbody>();
-			m.mass = 200;
-			m.AddForce(transform.up * 100000);
+			Rigidbody struckBody  = Col.collider.gameObject.transform.GetComponentInParent<Rigidbody>();
+			struckBody.mass = 200;
+			struckBody.AddForce(transform.up * 100000);
 			CharcterCheck = true;
 			Instantiate(BloodParticals,Col.transform.position,Col.transform.rotation);
 			Col.gameObject.GetComponent<NavMeshAgent>().enabled = false;
