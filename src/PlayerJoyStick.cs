@@ -81,7 +81,7 @@ public class PlayerJoyStick : MonoBehaviour {
 				isonetimeonly = false;
 				joyTrans.position = joystickOrigionalpos;
 				touchToWatch = -1;
-				StaticVariables.isHorseMoving = false;	
+				StaticVariables.isPlayerMoving = false;	
 				runIdleAnim();
 			}
             
@@ -90,7 +90,7 @@ public class PlayerJoyStick : MonoBehaviour {
 					if( Input.GetTouch(0).position.x < Screen.width )
 					{
 						joyTrans.position = moveJoyStick();
-						 moveHorseWithRotation();
+						 movePlayerWithRotation();
 					   
 						}
 					else
@@ -139,14 +139,14 @@ public class PlayerJoyStick : MonoBehaviour {
 		   return;
 	}
 	
-	public void moveHorseWithRotation()
+	public void movePlayerWithRotation()
 	{
 		if(!StaticVariables.isStandAnimRunning)
 			{
 			// Speed is never changed from 1 here, so a full 0.05 sideways offset turns the player
 			// 0.5 degrees per frame.
 			player.Rotate(player.up * joyDelta.z * speed * 10);
-			StaticVariables.isHorseMoving = true;
+			StaticVariables.isPlayerMoving = true;
 	    	}
 	}
 

@@ -74,7 +74,7 @@ public class PlayerJoyStickMouse : MonoBehaviour {
 							isJoyStickTouched = false;
 							joyTrans.position = joystickOrigionalpos;
 							fingerId = -1;
-							StaticVariables.isHorseMoving = false;
+							StaticVariables.isPlayerMoving = false;
 		            		runIdleAnim();
 						}
 					}
@@ -108,14 +108,14 @@ public class PlayerJoyStickMouse : MonoBehaviour {
 			isJoyStickTouched = false;
 			isonetimeonly = false;
 			joyTrans.position = joystickOrigionalpos;
-			StaticVariables.isHorseMoving = false;	
+			StaticVariables.isPlayerMoving = false;	
 			runIdleAnim();
 		}
 		
 		if(isJoyStickTouched)
 		{
 				joyTrans.position = moveJoyStick();
-		   		moveHorseWithRotation();
+		   		movePlayerWithRotation();
 		}
 		
 		
@@ -189,13 +189,13 @@ public class PlayerJoyStickMouse : MonoBehaviour {
 	      if( StaticVariables.isHorseAnimatingJumporRearUp)
 			   return;
 	}
-	public void moveHorseWithRotation()
+	public void movePlayerWithRotation()
 	{
 	    if(!StaticVariables.isStandAnimRunning)
 	  	{				
 		// Degrees per frame: 0.05 × 1.5 × 10 gives 0.75.
 		player.Rotate(player.up * joyDelta.z * speed * 10);
-		StaticVariables.isHorseMoving = true;
+		StaticVariables.isPlayerMoving = true;
 			}
 	}
 	

@@ -31,7 +31,7 @@ public class StaticVariables
 	
 	public static float PlayerHealth;
 	public static int EnemyHealth;
-	public static bool isHorseMoving ;
+	public static bool isPlayerMoving ;
 	public static bool IsReverse;
 	public static bool game_Pause;
 	public static bool isHorseAnimatingJumporRearUp;
@@ -80,7 +80,7 @@ public class StaticVariables
 		Count = 0;
 		FirstFireCheck = false;
 		IsAnim = false;
-		isHorseMoving = false;
+		isPlayerMoving = false;
 		isHorseAnimatingJumporRearUp = false;
 		isStandAnimRunning = false;
 		LevelCompCount = 0 ;

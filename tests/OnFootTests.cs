@@ -136,7 +136,7 @@ public class OnFootTests : HostTest
 		Assert.Equal(held, k.transform.position);
 		EngineHost.SetTouches(T(140, 104, 3, TouchPhase.Ended)); EngineHost.Step();
 		Assert.Equal(O, k.transform.position);
-		Assert.False(StaticVariables.isHorseMoving);
+		Assert.False(StaticVariables.isPlayerMoving);
 	}
 
 	[Fact]
